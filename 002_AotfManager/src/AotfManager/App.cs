@@ -1,0 +1,11 @@
+using System.Windows;
+
+namespace AotfManager
+{
+    /// <summary>
+    /// Application type for the program; it adds no members of its own to the WPF base.
+    /// </summary>
+    public class App : Application
+    {
+    }
+}

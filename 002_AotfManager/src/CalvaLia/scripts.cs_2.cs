@@ -1,0 +1,34 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Automation;
+using System.Windows.Automation.Peers;
+using System.Windows.Threading;
+using System.Security.Permissions;
+
+using CyUSB;
+
+namespace CalvaLia
+{
+   /// <summary>
+   /// Vendor and product IDs of a known controller model, with the icon resource names used while
+   /// it is online or a zombie.
+   /// </summary>
+   public class AotfProduct
+   {
+      public ushort    uiVendorId;
+      public ushort    uiProductId;
+      public string    sResource;
+
+      public string    sZombieResource;
+
+      // Constructor
+      public AotfProduct( ushort Vid, ushort Pid, string Resource, string ZombieResource )
+      {
+         uiVendorId   = Vid;
+         uiProductId  = Pid;
+         sResource    = Resource;
+         sZombieResource = ZombieResource;
+      }
+   }
+}
