@@ -64,6 +64,7 @@ namespace AotfManager
 
          // Zombie all device upates
          MyAotfDevice.AotfWriteDataEvent -= new CalvaLia.AotfWriteDataEventHandler( HistoryData );
+         MyAotfDevice.PropertyChanged -= new System.ComponentModel.PropertyChangedEventHandler( AotfDevicePropertyChanged );
 
          // Goodbye
          MyAotfDevice = null;

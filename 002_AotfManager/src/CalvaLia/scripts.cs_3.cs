@@ -515,7 +515,7 @@ namespace CalvaLia
          if ( PlugAndPlayUpdates.Arrivals.ContainsKey( sMyPath ) )
          {
             // PnP is Zombie Intialization
-            USBDevice Candidate = PlugAndPlayUpdates.Arrivals[sMyPath];
+            AotfDevice Candidate = PlugAndPlayUpdates.Arrivals[sMyPath];
 
             // Reborn
             Birth();

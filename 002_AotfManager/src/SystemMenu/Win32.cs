@@ -9,6 +9,15 @@ namespace SystemMenu
  public class NoSystemMenuException: Exception
   {}
  /// <summary>
+ /// Win32 menu item flags.
+ /// </summary>
+ public enum ItemFlags
+  {
+  mfUnchecked  = 0x0,
+  mfByPosition = 0x400,
+  mfSeparator  = 0x800
+  }
+ /// <summary>
  /// Wraps the Win32 system menu calls for a single window.
  /// </summary>
  public class SystemMenuClass
