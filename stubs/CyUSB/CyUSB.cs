@@ -84,7 +84,7 @@ namespace CyUSB
       private Queue<byte> Echo;
       private bool bIn;
 
-      public int TimeOut = 10000;
+      public int TimeOut;
 
       internal CyBulkEndPoint( Queue<byte> SharedEcho, bool bIsIn )
       {
