@@ -24,7 +24,6 @@ namespace AotfCmd.Tests
             ProcessStartInfo Info = new ProcessStartInfo("dotnet")
             {
                 RedirectStandardOutput = true,
-                RedirectStandardError = true,
                 UseShellExecute = false,
             };
             Info.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "AotfCmd.dll"));

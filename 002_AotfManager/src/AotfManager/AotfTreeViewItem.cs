@@ -57,7 +57,7 @@ namespace AotfManager
          TerminalWindow.Title = MyAotfDevice.DeviceName;
          TerminalWindow.Content = TerminalBox;
          TerminalWindow.Closing += new CancelEventHandler( TerminalWindowClosing );
-         ShowStatus();
+         ShowTerminalStatus();
 
          TerminalWindow.Show();
          TerminalBox.Focus();
@@ -126,10 +126,13 @@ namespace AotfManager
          SetImage( MyAotfDevice.IsZombie ? MyAotfDevice.ZombieResource : MyAotfDevice.Resource );
 
          if ( TerminalBox != null )
-         {
-            TerminalBox.IsReadOnly = MyAotfDevice.IsZombie;
-            TerminalBox.Background = MyAotfDevice.IsZombie ? Brushes.LightGray : Brushes.White;
-         }
+            ShowTerminalStatus();
+      }
+
+      private void ShowTerminalStatus()
+      {
+         TerminalBox.IsReadOnly = MyAotfDevice.IsZombie;
+         TerminalBox.Background = MyAotfDevice.IsZombie ? Brushes.LightGray : Brushes.White;
       }
 
       /// <summary>
