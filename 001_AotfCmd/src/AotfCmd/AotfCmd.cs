@@ -21,6 +21,7 @@ namespace AotfCmd
             BadFileName     = 4,
             OpenFailed      = 5,
             WriteFailed     = 6,
+            UnexpectedError = 7,
         }
 
         internal const UInt32 SC_CLOSE   =        0xF060;
@@ -245,9 +246,10 @@ namespace AotfCmd
 
                                         if(tStatus == AotfCmdStatus.Success)
                                         {
+                                            StreamReader tFileStream = null;
                                             try
                                             {
-                                               StreamReader tFileStream = new StreamReader(sCmd);
+                                               tFileStream = new StreamReader(sCmd);
                                                string sFileLine;
 
                                                // Each line of the file is sent as its own command,
@@ -257,12 +259,18 @@ namespace AotfCmd
                                                {
                                                   tStatus = ExecuteCommand(iInstance, iTimeout, bInteractive, sFileLine);
                                                }
-                                               tFileStream.Close();
                                            }
-                                           catch(Exception)
+                                           // Only a file that cannot be opened is a bad file name;
+                                           // a later exception goes on to the unexpected one below.
+                                           catch(Exception) when (tFileStream == null)
                                            {
                                                Console.WriteLine("Invalid File Name argument: \"{0}\"", sCmd);
                                                tStatus = AotfCmdStatus.BadFileName;
+                                           }
+                                           finally
+                                           {
+                                               if(tFileStream != null)
+                                                   tFileStream.Close();
                                            }
                                            iCmdIndex++;
                                         }
@@ -296,8 +304,7 @@ namespace AotfCmd
             catch(Exception E)
             {
                 Console.WriteLine("Exception '{0}'", E);
-                // An unexpected exception returns 0, the same code as Success.
-                tStatus = 0;
+                tStatus = AotfCmdStatus.UnexpectedError;
             }
 
             return (int)tStatus;

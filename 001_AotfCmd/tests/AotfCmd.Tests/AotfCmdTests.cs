@@ -19,14 +19,14 @@ namespace AotfCmd.Tests
 
         const int SIGHUP = 1;
 
-        static Process Start(params string[] Args)
+        static Process Start(string Folder, params string[] Args)
         {
             ProcessStartInfo Info = new ProcessStartInfo("dotnet")
             {
                 RedirectStandardOutput = true,
                 UseShellExecute = false,
             };
-            Info.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "AotfCmd.dll"));
+            Info.ArgumentList.Add(Path.Combine(Folder, "AotfCmd.dll"));
             foreach (string Arg in Args)
                 Info.ArgumentList.Add(Arg);
             return Process.Start(Info);
@@ -34,7 +34,12 @@ namespace AotfCmd.Tests
 
         static (int ExitCode, string Output) Run(params string[] Args)
         {
-            using Process P = Start(Args);
+            return RunIn(AppContext.BaseDirectory, Args);
+        }
+
+        static (int ExitCode, string Output) RunIn(string Folder, params string[] Args)
+        {
+            using Process P = Start(Folder, Args);
             string Output = P.StandardOutput.ReadToEnd();
             Assert.True(P.WaitForExit(30000));
             return (P.ExitCode, Output);
@@ -109,6 +114,33 @@ namespace AotfCmd.Tests
             Assert.Contains("Invalid File Name argument", MissingOutput);
         }
 
+        [Fact]
+        public void AFailureWithoutTheDriverIsNoSuccessAndNoBadFileName()
+        {
+            // AotfCmd with the Windows stand-ins but no AotfLibrary driver beside it.
+            string Folder = Directory.CreateTempSubdirectory().FullName;
+            foreach (string Name in new[] { "AotfCmd.dll", "AotfCmd.runtimeconfig.json", "Kernel32.so", "user32.dll.so" })
+                File.Copy(Path.Combine(AppContext.BaseDirectory, Name), Path.Combine(Folder, Name));
+            string Commands = Path.Combine(Folder, "commands.txt");
+            File.WriteAllText(Commands, "A\n");
+            try
+            {
+                var (ExitCode, Output) = RunIn(Folder, "A");
+
+                Assert.Equal(7, ExitCode);
+                Assert.StartsWith("Exception 'System.DllNotFoundException", Output);
+
+                (ExitCode, Output) = RunIn(Folder, "-f", Commands);
+
+                Assert.Equal(7, ExitCode);
+                Assert.StartsWith("Exception 'System.DllNotFoundException", Output);
+            }
+            finally
+            {
+                Directory.Delete(Folder, true);
+            }
+        }
+
         [Theory]
         [InlineData(2, "Invalid DeviceInstance argument: \"x\"\n", "-d", "x", "A")]
         [InlineData(2, "Invalid DeviceInstance argument: \"-1\"\n", "-d", "-1", "A")]
@@ -126,7 +158,7 @@ namespace AotfCmd.Tests
         [Fact]
         public void TheTerminalGoingAwayEndsTheProcessThroughItsHandler()
         {
-            using Process P = Start("-t", "30000", "A");
+            using Process P = Start(AppContext.BaseDirectory, "-t", "30000", "A");
             StringBuilder Output = new StringBuilder();
             while (!Output.ToString().EndsWith("* "))
             {

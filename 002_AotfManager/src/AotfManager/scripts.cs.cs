@@ -205,7 +205,7 @@ namespace AotfManager
            {
                try
                {
-                  StreamReader reader = new StreamReader(fileOrDirectoryPath);
+                  using StreamReader reader = new StreamReader(fileOrDirectoryPath);
                   string LineText;
                   while( ( LineText = reader.ReadLine() ) != null )
                   {
@@ -217,7 +217,7 @@ namespace AotfManager
                }
                catch (Exception e)
                {
-                  e.GetType();
+                  MessageBox.Show( e.Message );
                }
 
                args.Handled = true;
@@ -271,7 +271,8 @@ namespace AotfManager
             if ( Diff < 0 )
             {
                TextPointer CurrentLineStart = CaretPosition.GetLineStartPosition(0);
-               TextPointer NextLineStart    = CaretPosition.GetLineStartPosition(1);
+               // The last line has no next line start, so its range runs to the document end.
+               TextPointer NextLineStart    = CaretPosition.GetLineStartPosition(1) ?? Document.ContentEnd;
                TextRange Range = new TextRange(CurrentLineStart, NextLineStart);
                string Data = Range.Text;
 

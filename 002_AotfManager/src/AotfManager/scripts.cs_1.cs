@@ -84,7 +84,8 @@ namespace AotfManager
          HistoryTextBox.AppendText( sWriteData );
 
          // Get rid of empty lines in the text
-         HistoryTextBox.Text = HistoryTextBox.Text.Replace( sAcrAlf + sAcrAlf, sAcrAlf );
+         while ( HistoryTextBox.Text.Contains( sAcrAlf + sAcrAlf ) )
+            HistoryTextBox.Text = HistoryTextBox.Text.Replace( sAcrAlf + sAcrAlf, sAcrAlf );
 
          // Get rid of empty lines at the beginning of the text
          while ( HistoryTextBox.Text.StartsWith( sAcrAlf ) )
@@ -95,8 +96,8 @@ namespace AotfManager
          // First find the position for this insertion point
          while ( HistoryTextBox.Text.Contains( '\x8' ) )
          {
-            // Search for the last return
-            int Position = HistoryTextBox.Text.LastIndexOf( sAcrAlf );
+            // Search for the last return before the first backspace
+            int Position = HistoryTextBox.Text.LastIndexOf( sAcrAlf, HistoryTextBox.Text.IndexOf( '\x8' ) );
 
             // Nothing, go to the beginning
             if ( Position > 0 )

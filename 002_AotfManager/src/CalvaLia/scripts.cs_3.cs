@@ -290,8 +290,6 @@ namespace CalvaLia
          byte[] PacketBuffer = new byte[64];
          int PacketCount;
 
-         // Start running
-         bReading = true;
          while( bReading )
          {
             CyUSBDevice MyCyDevice = UsbDevice as CyUSBDevice;
@@ -349,7 +347,6 @@ namespace CalvaLia
       /// </summary>
       private void AotfWriteThreadProc()
       {
-         bWriting = true;
          while( bWriting )
          {
             while( bWriting )
@@ -409,12 +406,14 @@ namespace CalvaLia
 
       /// <summary>
       /// Each thread starts only if none is running, so a repeated call does not start another one.
+      /// The flags are set here, before the threads start, so an EndTransfers right after still stops them.
       /// </summary>
       private void BeginTransfers()
       {
          // Start running
          if ( tReadThread == null )
          {
+            bReading = true;
             tReadThread = new Thread( AotfReadThreadProc );
             tReadThread.IsBackground = true;
             tReadThread.Priority = ThreadPriority.Lowest;
@@ -425,6 +424,7 @@ namespace CalvaLia
 
          if ( tWriteThread == null )
          {
+            bWriting = true;
             tWriteThread = new Thread( AotfWriteThreadProc );
             tWriteThread.IsBackground = true;
             tWriteThread.Priority = ThreadPriority.Lowest;

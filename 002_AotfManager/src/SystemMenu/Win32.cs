@@ -70,8 +70,8 @@ namespace SystemMenu
    {
    // Form up the appropriate Windows System call parameters
    int res = apiInsertMenu (smSysMenu, Pos, (int)Flags, ID, Item);
-   // Win32 returns nonzero on success, so this yields true only when the insert failed.
-   return res == 0;
+   // Win32 returns nonzero on success.
+   return res != 0;
    } // end InsertMenu
 
   public Boolean AppendSeparator ()
@@ -90,8 +90,8 @@ namespace SystemMenu
    {
    // Form up the appropriate Windows System call parameters
    int res = apiAppendMenu (smSysMenu, (int)Flags, ID, Item);
-   // Same inverted result as InsertMenu: true means the Win32 call failed.
-   return res == 0;
+   // Win32 returns nonzero on success.
+   return res != 0;
    } // end AppendMenu
 
   // Reset's the Windows System Menu to its original form.
