@@ -212,8 +212,6 @@ namespace AotfManager
                      HostText( LineText );
                      HostText( "\r" );
                   }
-                  reader.Close();
-
                }
                catch (Exception e)
                {
