@@ -27,7 +27,7 @@ namespace AotfLibraryWrapper
         static extern System.Boolean AotfIsReadDataAvailable(System.IntPtr hAotfController);
 
         System.IntPtr hAotfController = System.IntPtr.Zero;
-        int iInstance = -1;
+        int iInstance = INVALID_AOTF_INSTANCE;
 
         /// <summary>
         /// The finalizer releases the handle if Close was never called, so the native controller is
@@ -46,8 +46,8 @@ namespace AotfLibraryWrapper
             // Close existing open AOTF controller.
             this.Close();
 
-            // A zero handle from AotfOpen means failure; iInstance then stays -1 because Close has
-            // just reset it.
+            // A zero handle from AotfOpen means failure; iInstance then stays INVALID_AOTF_INSTANCE
+            // because Close has just reset it.
             this.hAotfController = AotfOpen(iOpenInstance);
             if(this.hAotfController != System.IntPtr.Zero)
             {
@@ -60,7 +60,7 @@ namespace AotfLibraryWrapper
 
         public int GetInstance()
         {
-            return (this.iInstance);
+            return this.iInstance;
         }
 
         public bool Close()
@@ -74,7 +74,7 @@ namespace AotfLibraryWrapper
             // Reset even when AotfClose fails, so a second Close never passes a released handle to
             // the driver.
             this.hAotfController = System.IntPtr.Zero;
-            this.iInstance = -1;
+            this.iInstance = INVALID_AOTF_INSTANCE;
 
             return bCloseSuccess;
         }

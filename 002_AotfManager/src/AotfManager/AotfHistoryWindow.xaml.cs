@@ -90,7 +90,7 @@ namespace AotfManager
          // Get rid of empty lines at the beginning of the text
          while ( HistoryTextBox.Text.StartsWith( sAcrAlf ) )
          {
-            HistoryTextBox.Text = HistoryTextBox.Text.Remove( 0, 2 );
+            HistoryTextBox.Text = HistoryTextBox.Text.Remove( 0, sAcrAlf.Length );
          }
 
          // First find the position for this insertion point

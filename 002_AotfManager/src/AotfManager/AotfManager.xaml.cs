@@ -32,11 +32,7 @@ namespace AotfManager
         {
             get
             {
-                IntPtr Handle;
-
-                Handle = new WindowInteropHelper( this ).Handle;
-
-                return Handle;
+                return new WindowInteropHelper( this ).Handle;
             }
         } // end Handle
 
@@ -167,7 +163,7 @@ namespace AotfManager
                 // Preserve the association between the MyAotfTreeViewItem and its MyAotfDevice
                 // This is generally useful, but specifically to remove the item from the list
                 // when the device is removed.
-                MyAotfDevice.MyObject = (AotfTreeViewItem)MyAotfTreeViewItem;
+                MyAotfDevice.MyObject = MyAotfTreeViewItem;
                 
                 // Add it to the computer tree List
                 tviComputer.Items.Add(MyAotfTreeViewItem);

@@ -30,8 +30,7 @@ namespace CalvaLia
    {
    // Create a list of USB devices that are on the system and subscribe to 
    // PnP Device Insert/Remove events
-   CyUSB.App_PnP_Callback PnPEvHandler = PnPEventHandler;  // Instantiate the delegate
-   UsbDevices = new USBDeviceList(CyConst.DEVICES_CYUSB, PnPEvHandler);
+   UsbDevices = new USBDeviceList(CyConst.DEVICES_CYUSB, PnPEventHandler);
 
    // Instantiate the AotfProduct List.  Just 1 USB Product for now, but future firmware
    // versions are expected to result in 2 products.
@@ -103,7 +102,7 @@ namespace CalvaLia
      if (AotfDevicesList.ContainsKey(DevicePath))
       {
       // Get the device
-      AotfDevice = (AotfDevice)AotfDevicesList[DevicePath];
+      AotfDevice = AotfDevicesList[DevicePath];
       // A returnee keeps its AotfDevice object, and only the USBDevice handle is replaced.
       AotfDevice.UsbDevice = UsbDevice;   // Keep the same firmware resource, just update the UsbDevice
       PlugAndPlayEvents.Returnees.Add(DevicePath, AotfDevice);

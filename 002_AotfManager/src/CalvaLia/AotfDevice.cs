@@ -176,8 +176,7 @@ namespace CalvaLia
          get
          {
             // Make a nice string
-            string sReadVendorId = String.Format( "0x{0:X4} ({0:D})", usVendorId );
-            return sReadVendorId;
+            return String.Format( "0x{0:X4} ({0:D})", usVendorId );
          }
       }
 
@@ -186,8 +185,7 @@ namespace CalvaLia
          get
          {
             // Make a nice string
-            string sReadProductId = String.Format( "0x{0:X4} ({0:D})", usProductId );
-            return sReadProductId;
+            return String.Format( "0x{0:X4} ({0:D})", usProductId );
          }
       }
 
@@ -300,7 +298,7 @@ namespace CalvaLia
                bool bResult = MyCyDevice.BulkInEndPt.XferData( ref PacketBuffer, ref PacketCount );
 
                // If the read completed and there's probably data
-               if ( bReading && ( bResult != false ) && ( PacketCount > 0 ) )
+               if ( bReading && bResult && ( PacketCount > 0 ) )
                {
                   // Convert the buffer to a string
                   string sReadData = String.Empty;
@@ -417,8 +415,7 @@ namespace CalvaLia
             tReadThread = new Thread( AotfReadThreadProc );
             tReadThread.IsBackground = true;
             tReadThread.Priority = ThreadPriority.Lowest;
-            string sReadThreadName = String.Format( "AotfReadThread({0})", DeviceName );
-            tReadThread.Name = sReadThreadName;
+            tReadThread.Name = String.Format( "AotfReadThread({0})", DeviceName );
             tReadThread.Start();
          }
 
@@ -428,8 +425,7 @@ namespace CalvaLia
             tWriteThread = new Thread( AotfWriteThreadProc );
             tWriteThread.IsBackground = true;
             tWriteThread.Priority = ThreadPriority.Lowest;
-            string sWriteThreadName = String.Format( "AotfWriteThread({0})", DeviceName );
-            tWriteThread.Name = sWriteThreadName;
+            tWriteThread.Name = String.Format( "AotfWriteThread({0})", DeviceName );
             tWriteThread.Start();
          }
       }
@@ -514,9 +510,6 @@ namespace CalvaLia
       {
          if ( PlugAndPlayUpdates.Arrivals.ContainsKey( sMyPath ) )
          {
-            // PnP is Zombie Intialization
-            AotfDevice Candidate = PlugAndPlayUpdates.Arrivals[sMyPath];
-
             // Reborn
             Birth();
          }
