@@ -8,7 +8,6 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Windows.Input;
 using System.Reflection;
-using System.Runtime.ConstrainedExecution;
 
 namespace AotfManager
 {
@@ -160,7 +159,7 @@ namespace AotfManager
       /// Return sends the selected text, or the caret's line if nothing is selected, one
       /// "\r"-terminated write per non-empty line.
       /// </summary>
-      public void PreviewKeyDown( object sender, KeyEventArgs e )
+      public void HistoryPreviewKeyDown( object sender, KeyEventArgs e )
       {
          e.Handled = false;
 

@@ -1,13 +1,3 @@
-using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Controls.Primitives;
-using System.Windows.Automation;
-using System.Windows.Automation.Peers;
-using System.Windows.Threading;
-using System.Security.Permissions;
-
-using CyUSB;
-
 namespace CalvaLia
 {
    /// <summary>
