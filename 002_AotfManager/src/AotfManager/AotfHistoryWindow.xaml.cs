@@ -61,7 +61,7 @@ namespace AotfManager
          // Notify the parent window
          ( (AotfTreeViewItem) MyAotfDevice.MyObject ).HistoryWindowClosing();
 
-         // Zombie all device upates
+         // Stop all device updates
          MyAotfDevice.AotfWriteDataEvent -= new CalvaLia.AotfWriteDataEventHandler( HistoryData );
          MyAotfDevice.PropertyChanged -= new System.ComponentModel.PropertyChangedEventHandler( AotfDevicePropertyChanged );
 
@@ -78,7 +78,7 @@ namespace AotfManager
          // Get rid of all the line feeds in the data
          sWriteData = sWriteData.Replace( sAlf, "" );
 
-         // Make data empty lines unempty
+         // Each carriage return ends a line
          sWriteData = sWriteData.Replace( sAcr, sAcrAlf );
          HistoryTextBox.AppendText( sWriteData );
 
@@ -112,7 +112,7 @@ namespace AotfManager
             int Index = sRight.IndexOf( '\x8' );
             string sLeft = sRight.Substring( 0, Index );
             if ( sLeft.Length > 0 )
-               sLeft = sLeft.Substring( 0, sLeft.Length - 1 ); // Backspace may not have smart removal capability
+               sLeft = sLeft.Substring( 0, sLeft.Length - 1 ); // The backspace removes the character before it
 
             string sRightMost = "";
             if ( sRight.Length > Index )

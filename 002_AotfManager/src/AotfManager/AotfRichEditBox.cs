@@ -86,7 +86,7 @@ namespace AotfManager
          // Get the selected text
          string Clip = myAotfRichEditBox.Selection.Text;
 
-         // Retrieve this data
+         // Put it on the clipboard
          Clipboard.SetText( Clip );
          e.Handled = true;
       }
@@ -103,7 +103,7 @@ namespace AotfManager
          // Get the selected text
          string Clip = myAotfRichEditBox.Selection.Text;
 
-         // Retrieve this data
+         // Put it on the clipboard
          Clipboard.SetText( Clip );
          e.Handled = true;
       }
@@ -178,7 +178,7 @@ namespace AotfManager
 
          // If someone's listening
          if ( MyAotfWriteDataAvailableEvent != null )
-            // Announce that new data on on-deck
+            // Announce the data to write
             MyAotfWriteDataAvailableEvent( sWriteData );
       }
 
@@ -309,10 +309,10 @@ namespace AotfManager
       /// </summary>
       public void DeviceText( string sDeviceData )
       {
-         // There can be nothing to care about
+         // There may be nothing to show
          if ( sDeviceData != null )
          {
-            // Make a movie (pun)
+            // Move to the end of the document
             Selection.Select( Document.ContentEnd, Document.ContentEnd );
             TextPointer Position = Selection.End;
 

@@ -16,7 +16,7 @@ namespace CalvaLia
    /// </summary>
    public class AotfDevice : INotifyPropertyChanged
    {
-      // Mapping Controller instances to each other
+      // The next controller instance number
       static private int giInstance = 0;
       /// <summary>
       /// These maps are static and never cleared, so a path seen before gets back its old number
@@ -106,7 +106,7 @@ namespace CalvaLia
 
          sMyPath = UsbNewDevice.Path;
 
-         // If this creature has display been previously displayed
+         // If this path has been seen before
          if ( GuidMap.ContainsKey( sMyPath ) )
          {
             // Keep the ID number and the Guid
@@ -146,7 +146,7 @@ namespace CalvaLia
       /// </summary>
       public static void ResetInstances()
       {
-         // Drag out from the top
+         // Number from 0 again
          giInstance = 0;
       }
 
@@ -237,19 +237,19 @@ namespace CalvaLia
          sMyStatus = "Ready";
          OnPropertyChanged( "Status" );
 
-         // Itch feels an urge to read from the device
+         // Start reading from and writing to the device
          BeginTransfers();
       }
 
       public void Zombie()
       {
-         // Get back control, no more control messages, no TimeOut control
+         // Stop the reader and writer threads
          EndTransfers();
 
          // Forget the handle
          UsbDevice = null;
 
-         // This is what links an object in the device tree
+         // The device is gone until a plug and play event brings it back
          sMyStatus = "Zombie";
 
          // Change the UI to reflect the new status
@@ -267,7 +267,7 @@ namespace CalvaLia
          // Change the UI to reflect the new status
          OnPropertyChanged( "Status" );
 
-         // Wait to reset after a cable plug
+         // Start the transfers again
          BeginTransfers();
       }
 
@@ -483,7 +483,7 @@ namespace CalvaLia
       /// </summary>
       public void PutWriteData( string sWriteData )
       {
-         // Echo the AOTF stream into the Read stream
+         // Echo the written data to the history listeners
          FireWriteData( sWriteData );
 
          // Save the data for background device class write transfers
@@ -519,7 +519,7 @@ namespace CalvaLia
          {
             AotfDevice Candidate = PlugAndPlayUpdates.Returnees[sMyPath];
 
-            // Wake up and smell the coffee
+            // Back, with its new USB device
             UnZombie( Candidate.UsbDevice );
          }
 
