@@ -45,7 +45,7 @@ namespace AotfManager
 
             // Hook an event handler onto the window
             this.Loaded += new RoutedEventHandler( AotfManagerWindowLoaded );
-        } // end AotfManageWindow
+        } // end AotfManagerWindow
 
         /// <summary>
         /// Runs on Loaded rather than in the constructor because the system menu and the HwndSource

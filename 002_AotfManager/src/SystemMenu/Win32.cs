@@ -59,7 +59,7 @@ namespace SystemMenu
    {
    // mfByPosition makes Pos a zero-based index, not a command ID.
    return InsertMenu(Pos, ItemFlags.mfSeparator|ItemFlags.mfByPosition, 0,"");
-   } // end InsertSeperator
+   } // end InsertSeparator
 
   public Boolean InsertMenu (Int32 Pos, Int32 ID, String Item)
    {
@@ -99,7 +99,7 @@ namespace SystemMenu
    {
    // bReset 1 brings back the default system menu and drops every item added here.
    apiGetSystemMenu(hHandle,1);
-   } // end ResetMenu
+   } // end ResetSystemMenu
  
   // A boolean test of a menu identifier to determine if it is valid.
   // Windows System Menuitem ID assignments must be between 1 and 0xF000
@@ -110,4 +110,4 @@ namespace SystemMenu
    return (ID < 0xF000 && ID > 0);
    } // end VerifyItemID
   } // end class SystemMenuClass
- } // end namspace SystemMenu
+ } // end namespace SystemMenu
